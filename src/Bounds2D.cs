@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Stores min and size, so max, center and extents are derived on every read.
+/// </summary>
+[Serializable]
+public struct Bounds2D
+{
+	[SerializeField]
+	private Vector2 _min;
+
+	[SerializeField]
+	private Vector2 _size;
+
+	public Vector2 min
+	{
+		get
+		{
+			return _min;
+		}
+		set
+		{
+			_min = value;
+		}
+	}
+
+	public Vector2 max
+	{
+		get
+		{
+			return _min + _size;
+		}
+		set
+		{
+			// Moves only the far corner; min stays put.
+			_size = value - _min;
+		}
+	}
+
+	public Vector2 center
+	{
+		get
+		{
+			return _min + _size * 0.5f;
+		}
+		set
+		{
+			// Keeps size and shifts min, e.g. size (4,2) at center (5,5) gives min (3,4).
+			_min = value - _size * 0.5f;
+		}
+	}
+
+	public Vector2 size
+	{
+		get
+		{
+			return _size;
+		}
+		set
+		{
+			// Resizes around the current center rather than around min.
+			Vector2 center = this.center;
+			_size = value;
+			_min = center - _size * 0.5f;
+		}
+	}
+
+	public Vector2 extents
+	{
+		get
+		{
+			return _size * 0.5f;
+		}
+		set
+		{
+			// Leaves min unchanged, so the center moves unless min is also set.
+			_size = value * 2f;
+		}
+	}
+
+	public void Encapsulate(Vector2 point)
+	{
+		Vector2 vector = min;
+		Vector2 vector2 = max;
+		min = Vector2.Min(vector, point);
+		max = Vector2.Max(vector2, point);
+	}
+
+	public bool Contains(Vector2 point)
+	{
+		Vector2 vector = min;
+		Vector2 vector2 = max;
+		// Edges count as inside.
+		return vector.x <= point.x && vector.y <= point.y && vector2.x >= point.x && vector2.y >= point.y;
+	}
+
+	public bool Intersects(Bounds2D bounds)
+	{
+		bool result = false;
+		// Strict comparisons, so boxes that only touch along an edge do not intersect.
+		if (_min.x < bounds.min.x + bounds.size.x && _min.x + _size.x > bounds.min.x && _min.y < bounds.min.y + bounds.size.y && _min.y + _size.y > bounds.min.y)
+		{
+			result = true;
+		}
+		return result;
+	}
+}

@@ -1,0 +1,4 @@
+public interface ISectionBlueprintSupplier
+{
+    void NextSectionBlueprint(SectionBlueprintInstance sectionBlueprintInstance);
+}

@@ -1,0 +1,8 @@
+public interface IThingProcessor
+{
+    void Reset();
+    void Update();
+    bool Flush();
+    void Start();
+    void Stop();
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// String is 0, so an unset TransientType reads as String.
+/// </summary>
+public enum TransientType
+{
+    String,
+    Float,
+    Int,
+    Bool
+}
