@@ -1,0 +1,62 @@
+// Stand-in for the Unity engine's API (UnityEngine): Time, and EngineLoop, the host's part (not
+// Unity API) that runs frames and unloads the scene.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; internal set; }
+        public static float deltaTime { get; internal set; } = 1f / 60f;
+        public static int frameCount { get; internal set; }
+    }
+
+    /// <summary>The host's part: what the engine's player loop does, one call per frame.</summary>
+    public static class EngineLoop
+    {
+        /// <summary>
+        /// Start for every active and enabled behaviour not yet started (creation order), then
+        /// Update, then LateUpdate on started, active and enabled behaviours; then Time advances
+        /// (fixed deltaTime of 1/60 s). Behaviours made during the frame wait for the next one.
+        /// </summary>
+        public static void RunFrame()
+        {
+            foreach (MonoBehaviour behaviour in MonoBehaviour.s_live.ToArray())
+            {
+                if (behaviour && !behaviour._started && behaviour.isActiveAndEnabled)
+                {
+                    behaviour._started = true;
+                    Messages.Send(behaviour, "Start");
+                }
+            }
+            MonoBehaviour[] started = MonoBehaviour.s_live.FindAll(b => b._started).ToArray();
+            Send(started, "Update");
+            Send(started, "LateUpdate");
+            Time.frameCount++;
+            Time.time += Time.deltaTime;
+        }
+
+        private static void Send(MonoBehaviour[] behaviours, string message)
+        {
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                if (behaviour && behaviour.isActiveAndEnabled)
+                {
+                    Messages.Send(behaviour, message);
+                }
+            }
+        }
+
+        /// <summary>Destroys every live GameObject (assets such as meshes and materials stay).</summary>
+        public static void UnloadScene()
+        {
+            foreach (GameObject gameObject in new List<GameObject>(GameObject.s_live))
+            {
+                if (gameObject && gameObject.transform.parent == null)
+                {
+                    Object.Destroy(gameObject);
+                }
+            }
+        }
+    }
+}
