@@ -117,12 +117,6 @@ public class PathUtility
                 if(pathType == PathType.Open) ixPrev = i;
                 else ixPrev += path.Count;
             }
-            else if(i == path.Count-1)
-            {
-                // The last point of a path has no outgoing segment of its own, so it averages the
-                // previous segment with itself.
-                ixNext -= 1;
-            }
 
             Vector2 n1 = (Vector2)normals[ixPrev];
             Vector2 n2 = (Vector2)normals[ixNext];

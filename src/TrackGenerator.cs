@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using DebugUtility = UnityEngine.Debug;
 using Random = System.Random;
 using UnityDebug = UnityEngine.Debug;
-using UnityEngine.Purchasing;
 
 /// <summary>
 /// Drives the section build chain: nodes, paths, ground, NPCs, fences, buildings. Each stage's
