@@ -307,10 +307,10 @@ public class SectionInstance : MonoBehaviour
     {
         // Works in local space: projects onto the centre line as an open path, then converts back
         // to world space.
-        Vector2 position2D = Belvivia.Handy.Vector3DToVector2D(transform.InverseTransformPoint(position));
+        Vector2 position2D = Handy.Vector3DToVector2D(transform.InverseTransformPoint(position));
         SectionPath sampledPath = _section.paths.centerLine;
-        Vector2 closestPoint = Belvivia.PathUtility.GetNearestLinearPoint(position2D, sampledPath.Points, Belvivia.PathUtility.PathType.Open);
-        Vector3 result = transform.TransformPoint(Belvivia.Handy.Vector2DToVector3D(closestPoint));
+        Vector2 closestPoint = PathUtility.GetNearestLinearPoint(position2D, sampledPath.Points, PathUtility.PathType.Open);
+        Vector3 result = transform.TransformPoint(Handy.Vector2DToVector3D(closestPoint));
         return result;
     }
     #endregion

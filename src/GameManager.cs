@@ -1,0 +1,6 @@
+public class GameManager : SingletonBehaviour<GameManager>
+{
+    #region Public Members
+    public Player player;
+    #endregion
+}
