@@ -50,11 +50,15 @@ namespace UnityEngine
         /// <summary>Destroys every live GameObject (assets such as meshes and materials stay).</summary>
         public static void UnloadScene()
         {
-            foreach (GameObject gameObject in new List<GameObject>(GameObject.s_live))
+            // A few passes, for objects made by OnDisable/OnDestroy handlers.
+            for (int pass = 0; pass < 4 && GameObject.s_live.Count > 0; pass++)
             {
-                if (gameObject && gameObject.transform.parent == null)
+                foreach (GameObject gameObject in new List<GameObject>(GameObject.s_live))
                 {
-                    Object.Destroy(gameObject);
+                    if (gameObject && gameObject.transform.parent == null)
+                    {
+                        Object.Destroy(gameObject);
+                    }
                 }
             }
         }

@@ -241,13 +241,13 @@ namespace UnityEngine
             get
             {
                 // Rotation matrix R = Ry * Rx * Rz; read the angles back from its entries.
-                double m12 = 2.0 * (y * z - w * x);
-                double sx = Math.Clamp(-m12, -1.0, 1.0);
-                double ax = Math.Asin(sx), ay, az;
-                if (Math.Abs(sx) < 0.9999995)
+                double m10 = 2.0 * (x * y + w * z), m11 = 1.0 - 2.0 * (x * x + z * z), m12 = 2.0 * (y * z - w * x);
+                double cx = Math.Sqrt(m10 * m10 + m11 * m11), sx = -m12;
+                double ax = Math.Atan2(sx, cx), ay, az;
+                if (cx > 1e-6)
                 {
                     ay = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-                    az = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
+                    az = Math.Atan2(m10, m11);
                 }
                 else
                 {

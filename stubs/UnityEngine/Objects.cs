@@ -294,10 +294,11 @@ namespace UnityEngine
             {
                 _transform.GetChild(i).gameObject.DestroyHierarchy();
             }
-            for (int i = _components.Count - 1; i >= 0; i--)
+            for (int i = _components.Count - 1; i >= 1; i--)
             {
                 _components[i].DestroyNow();
             }
+            _transform._destroyed = true;
             _destroyed = true;
             s_live.Remove(this);
         }
