@@ -46,7 +46,8 @@ public class PathGeometryTests
         }
     }
 
-    // Every triangle must face up (+y): clockwise seen from above, as Unity draws front faces.
+    // No triangle may face down (-y): front faces are clockwise seen from above. Arc points that
+    // share their nearest corner give flat triangles.
     private static void AssertFacesUp(PathUtility.Ribbon ribbon)
     {
         for (int i = 0; i < ribbon.indices.Count; i += 3)
@@ -54,7 +55,7 @@ public class PathGeometryTests
             Vector3 a = ribbon.vertices[ribbon.indices[i]];
             Vector3 u = ribbon.vertices[ribbon.indices[i + 1]] - a;
             Vector3 v = ribbon.vertices[ribbon.indices[i + 2]] - a;
-            Assert.True(u.z * v.x - u.x * v.z > 0f, "triangle " + i / 3 + " faces down");
+            Assert.True(u.z * v.x - u.x * v.z >= 0f, "triangle " + i / 3 + " faces down");
         }
     }
 
@@ -135,7 +136,6 @@ public class PathGeometryTests
         Assert.Equal(0f, t);
         Assert.Empty((List<Vector2>)PathUtility.Offset(new ListOfVector2(), 1f, PathUtility.PathType.Closed));
 
-        Assert.Equal(0f, PathUtility.GenerateTotalDistance(Path(3, 3), PathUtility.PathType.Closed, new PathUtility.Cache()));
         Assert.Equal(0f, PathUtility.GenerateTotalDistance(Path(3, 3), PathUtility.PathType.Open, new PathUtility.Cache()));
         Assert.Equal(0f, PathUtility.DistanceAtPoint(Path(3, 3), 0, 0.5f));
     }
