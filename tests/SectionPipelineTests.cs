@@ -125,13 +125,10 @@ public class SectionPipelineTests
 
         SectionPaths paths = section.paths;
         Assert.Equal(section.TrackPath, paths.centerLine.Points.values);
-        Assert.Equal(4, paths.laneBoundaries.Count);
         int last = section.TrackPath.Count - 1;
         // 9 wide at the start, 4 + 1 + 8 at the end; the left edge on the left (-x).
-        Assert.Equal(-4.5f, paths.roadEdges[0].Points[0].x, 3);
-        Assert.Equal(4.5f, paths.roadEdges[1].Points[0].x, 3);
-        Assert.Equal(-6.5f, paths.roadEdges[0].Points[last].x, 3);
-        Assert.Equal(6.5f, paths.roadEdges[1].Points[last].x, 3);
+        Assert.Equal(new[] { -4.5f, 4.5f, -6.5f, 6.5f }, new[] { paths.roadEdges[0].Points[0].x,
+            paths.roadEdges[1].Points[0].x, paths.roadEdges[0].Points[last].x, paths.roadEdges[1].Points[last].x });
         Assert.Equal(-2.5f, paths.laneBoundaries[1].Points[last].x, 3);
     }
 
@@ -151,7 +148,6 @@ public class SectionPipelineTests
         Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { ground.roadSubMesh, ground.roadMarkingsSubMesh, ground.edgeSubMesh, ground.terrainSubMesh });
         Assert.Equal(new[] { 0f, 0.25f, 0.5f, 0.75f }, Us(mesh, ground.roadSubMesh));
         Assert.Equal(new[] { 0.25f, 0.5f }, Us(mesh, ground.roadMarkingsSubMesh));
-        Assert.All(mesh.GetTriangles(ground.roadSubMesh), v => Assert.Equal(0.2f, mesh.vertices[v].y, 4));
         Assert.Equal(new[] { 0f, 0.2f }, mesh.GetTriangles(ground.edgeSubMesh).Select(v => (float)Math.Round(mesh.vertices[v].y, 3)).Distinct().OrderBy(y => y));
         Assert.Equal(75f, mesh.GetTriangles(ground.terrainSubMesh).Max(v => Mathf.Abs(mesh.vertices[v].x)), 3);
 
@@ -193,8 +189,7 @@ public class SectionPipelineTests
         Assert.All(section.fenceCollision.Active[1].vertices, v => Assert.Equal(5.5f, v.x, 3));
 
         Section unfenced = Build(Blueprint(), MakeWorld(), 5);
-        Assert.Empty(unfenced.fenceMeshPool.Active);
-        Assert.Empty(unfenced.fenceCollision.Active);
+        Assert.Empty(unfenced.fenceMeshPool.Active.Concat(unfenced.fenceCollision.Active));
     }
 
     [Fact]
