@@ -20,7 +20,7 @@ public class SectionPipelineTests
     }
 
     // 200 long; lanes forward, centre line, oncoming: 4 + 1 + 4 wide.
-    private static SectionBlueprint Blueprint(float minExitRotation = 0f, float maxExitRotation = 0f)
+    internal static SectionBlueprint Blueprint(float minExitRotation = 0f, float maxExitRotation = 0f)
     {
         SectionBlueprint blueprint = ScriptableObject.CreateInstance<SectionBlueprint>();
         blueprint.minExitRotation = minExitRotation;
@@ -31,7 +31,7 @@ public class SectionPipelineTests
         return blueprint;
     }
 
-    private static World MakeWorld(bool withFence = false, bool withBuildings = false)
+    internal static World MakeWorld(bool withFence = false, bool withBuildings = false)
     {
         World world = ScriptableObject.CreateInstance<World>();
         if (withFence)
@@ -48,7 +48,7 @@ public class SectionPipelineTests
         return world;
     }
 
-    // A section taken from a pool as TrackGenerator does, through the first stages in its order.
+    // A section from a pool as TrackGenerator takes it, through the first stages in its order.
     private static Section Build(SectionBlueprint blueprint, World world, int stages = 6, int seed = 7)
     {
         Pool<Section> pool = new Pool<Section>(true);
@@ -87,9 +87,19 @@ public class SectionPipelineTests
         new GameObject("Track Generator").AddComponent<TrackGenerator>();
     }
 
-    private static void SetField(object target, string field, object value)
+    // Two signs on the road, 50 to 150 along; the prefab is made in the current scene.
+    internal static ObjectBlueprint Sign()
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        GameObject prefab = new GameObject("Sign", typeof(TrackObject));
+        prefab.SetActive(false);
+        ObjectBlueprint sign = ScriptableObject.CreateInstance<ObjectBlueprint>();
+        object[] fields = { "_prefab", prefab.GetComponent<TrackObject>(), "_location", ObjectBlueprint.LocationType.Track,
+            "_spawnRange", new MinMaxInt(2, 2), "_distanceRange", new MinMaxFloat(50f, 150f) };
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            typeof(ObjectBlueprint).GetField((string)fields[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sign, fields[i + 1]);
+        }
+        return sign;
     }
 
     [Fact]
@@ -126,7 +136,7 @@ public class SectionPipelineTests
         SectionPaths paths = section.paths;
         Assert.Equal(section.TrackPath, paths.centerLine.Points.values);
         int last = section.TrackPath.Count - 1;
-        // 9 wide at the start, 4 + 1 + 8 at the end; the left edge on the left (-x).
+        // 9 wide at the start, 4 + 1 + 8 at the end; left is -x.
         Assert.Equal(new[] { -4.5f, 4.5f, -6.5f, 6.5f }, new[] { paths.roadEdges[0].Points[0].x,
             paths.roadEdges[1].Points[0].x, paths.roadEdges[0].Points[last].x, paths.roadEdges[1].Points[last].x });
         Assert.Equal(-2.5f, paths.laneBoundaries[1].Points[last].x, 3);
@@ -197,14 +207,7 @@ public class SectionPipelineTests
     {
         NewScene();
         SectionBlueprint blueprint = Blueprint();
-        GameObject prefab = new GameObject("Sign", typeof(TrackObject));
-        prefab.SetActive(false);
-        ObjectBlueprint sign = ScriptableObject.CreateInstance<ObjectBlueprint>();
-        SetField(sign, "_prefab", prefab.GetComponent<TrackObject>());
-        SetField(sign, "_location", ObjectBlueprint.LocationType.Track);
-        SetField(sign, "_spawnRange", new MinMaxInt(2, 2));
-        SetField(sign, "_distanceRange", new MinMaxFloat(50f, 150f));
-        blueprint.Objects.Add(sign);
+        blueprint.Objects.Add(Sign());
         Section section = Build(blueprint, MakeWorld(true, true));
 
         Assert.Equal(2, section.buildingsMeshPool.Active.Count);
