@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Lays the blueprint's lanes side by side, left to right, centred on the section's track path,
