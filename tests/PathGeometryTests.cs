@@ -128,7 +128,7 @@ public class PathGeometryTests
     }
 
     [Fact]
-    public void Distances_OfEmptyAndOnePointPathsAreZero()
+    public void EmptyAndOnePointPaths_HaveNoLengthAndNoOffset()
     {
         float t;
         Assert.Equal(0f, PathUtility.GenerateTotalDistance(new ListOfVector2(), PathUtility.PathType.Closed, new PathUtility.Cache()));
