@@ -20,7 +20,7 @@ public class SectionPipelineTests
     }
 
     // 200 long; lanes forward, centre line, oncoming: 4 + 1 + 4 wide.
-    private static SectionBlueprint Blueprint(float minExitRotation = 0f, float maxExitRotation = 0f)
+    internal static SectionBlueprint Blueprint(float minExitRotation = 0f, float maxExitRotation = 0f)
     {
         SectionBlueprint blueprint = ScriptableObject.CreateInstance<SectionBlueprint>();
         blueprint.minExitRotation = minExitRotation;
@@ -31,7 +31,7 @@ public class SectionPipelineTests
         return blueprint;
     }
 
-    private static World MakeWorld(bool withFence = false, bool withBuildings = false)
+    internal static World MakeWorld(bool withFence = false, bool withBuildings = false)
     {
         World world = ScriptableObject.CreateInstance<World>();
         if (withFence)
@@ -78,6 +78,19 @@ public class SectionPipelineTests
             Assert.True(stagesInOrder[i].Flush());
         }
         return section;
+    }
+
+    // Two signs on the road, between 50 and 150 along; the prefab is an inactive object.
+    internal static ObjectBlueprint Sign()
+    {
+        GameObject prefab = new GameObject("Sign", typeof(TrackObject));
+        prefab.SetActive(false);
+        ObjectBlueprint sign = ScriptableObject.CreateInstance<ObjectBlueprint>();
+        SetField(sign, "_prefab", prefab.GetComponent<TrackObject>());
+        SetField(sign, "_location", ObjectBlueprint.LocationType.Track);
+        SetField(sign, "_spawnRange", new MinMaxInt(2, 2));
+        SetField(sign, "_distanceRange", new MinMaxFloat(50f, 150f));
+        return sign;
     }
 
     // An empty scene with the TrackGenerator whose worldWidth (150) the generators read.
@@ -197,14 +210,7 @@ public class SectionPipelineTests
     {
         NewScene();
         SectionBlueprint blueprint = Blueprint();
-        GameObject prefab = new GameObject("Sign", typeof(TrackObject));
-        prefab.SetActive(false);
-        ObjectBlueprint sign = ScriptableObject.CreateInstance<ObjectBlueprint>();
-        SetField(sign, "_prefab", prefab.GetComponent<TrackObject>());
-        SetField(sign, "_location", ObjectBlueprint.LocationType.Track);
-        SetField(sign, "_spawnRange", new MinMaxInt(2, 2));
-        SetField(sign, "_distanceRange", new MinMaxFloat(50f, 150f));
-        blueprint.Objects.Add(sign);
+        blueprint.Objects.Add(Sign());
         Section section = Build(blueprint, MakeWorld(true, true));
 
         Assert.Equal(2, section.buildingsMeshPool.Active.Count);

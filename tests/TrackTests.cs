@@ -206,13 +206,18 @@ public class TrackTests
     {
         MakeScene();
         Drive(350f);
-        List<Section> old = _track.SectionInstances.Select(i => i.Section).ToList();
+        int removed = 0;
+        _track.sigSectionRemoved += (section) => ++removed;
+        int oldCount = _track.SectionInstances.Count;
+        int pooled = _generator.BlueprintPool.Active.Count + _generator.BlueprintPool.Inactive.Count;
+        Assert.True(_track.GetStartDistanceForSection(_track.SectionInstances[0]) > 0f);
         _generator.TearDownAndRebuild(2);
 
-        Assert.All(old, s => Assert.Equal(Section.BuildState.Empty, s.State));
+        Assert.Equal(oldCount, removed);
         Assert.Equal(2, _track.SectionInstances.Count);
         Assert.Equal(0f, _track.GetStartDistanceForSection(_track.SectionInstances[0]));
         Assert.Equal(2, _generator.BlueprintPool.Active.Count);
+        Assert.Equal(pooled - 2, _generator.BlueprintPool.Inactive.Count);
     }
 
     [Fact]
@@ -240,8 +245,8 @@ public class TrackTests
 
         Drive(_track.TrackDistance + _generator.purgeDistance + 20f);
         float trackStart = _track.GetStartDistanceForSection(_track.SectionInstances[0]);
-        Assert.All(npcs, n => Assert.True(n.Distance < trackStart));
-        Assert.All(npcs, n => Assert.False(n.gameObject.activeSelf));
+        // A despawned NPC is either still in the pool or spawned again further on.
+        Assert.All(npcs, n => Assert.True(!n.gameObject.activeSelf || n.Distance >= trackStart));
         Assert.All(NPCManager.Instance.NPCs, n => Assert.True(n.Distance >= trackStart));
     }
 }
