@@ -143,9 +143,14 @@ public class TrackTests
         Assert.True(added.DisplayEnabled);
         Assert.Equal(lastEnd, _track.GetStartDistanceForSection(added), 3);
         Assert.Equal(starts[3], _track.GetStartDistanceForSection(first[3]), 3);
+        _player.Lane = 2;
         TrackPosition position = _player.TrackPosition;
         Assert.Equal(0, position.trackIx);
         Assert.Equal(_player.Distance - starts[3], position.trackDistance, 3);
+        // Lanes 4, 1 and 4 wide: the third lane's middle lies 2.5 right of the centre line.
+        Assert.Equal(2.5f, position.offset, 3);
+        Vector2 centre = PathUtility.PointAtDistance(first[3].TrackPath, position.trackDistance, PathUtility.PathType.Open);
+        Assert.Equal(2.5f, (Handy.Vector3DToVector2D(_player.transform.position) - centre).magnitude, 3);
     }
 
     [Fact]
@@ -177,11 +182,15 @@ public class TrackTests
     public void SupplierBlueprintsAreUsedWhenSet()
     {
         MakeScene();
-        SectionBlueprint turn = SectionPipelineTests.Blueprint(45f, 45f);
-        _generator.blueprintSupplier = Make<SectionBlueprintSupplier>("Supplier", true, "_world", _world, "_blueprints", new List<SectionBlueprint> { turn });
+        List<SectionBlueprint> turns = new List<SectionBlueprint> { SectionPipelineTests.Blueprint(45f, 45f), SectionPipelineTests.Blueprint(-45f, -45f) };
+        _generator.blueprintSupplier = Make<SectionBlueprintSupplier>("Supplier", true, "_world", _world, "_blueprints", turns);
+        _generator._random = new System.Random(5);
         EngineLoop.RunFrame();
 
-        Assert.All(_track.SectionInstances, i => Assert.Same(turn, i.Section.Blueprint));
+        // Each choice is the first draw of the instance's Random, seeded from the generator's.
+        System.Random seeds = new System.Random(5);
+        Assert.All(_track.SectionInstances, i => Assert.Same(turns[new System.Random(seeds.Next()).Next(2)], i.Section.Blueprint));
+        Assert.Equal(2, _track.SectionInstances.Select(i => i.Section.Blueprint).Distinct().Count());
     }
 
     [Fact]
