@@ -23,10 +23,10 @@ namespace UnityEngine
             _outTangent = outTangent;
         }
 
-        public float time { get { return _time; } set { _time = value; } }
-        public float value { get { return _value; } set { _value = value; } }
-        public float inTangent { get { return _inTangent; } set { _inTangent = value; } }
-        public float outTangent { get { return _outTangent; } set { _outTangent = value; } }
+        public float time { get { return _time; } }
+        public float value { get { return _value; } }
+        public float inTangent { get { return _inTangent; } }
+        public float outTangent { get { return _outTangent; } }
     }
 
     [Serializable]
@@ -34,38 +34,11 @@ namespace UnityEngine
     {
         [SerializeField] private List<Keyframe> _keys = new List<Keyframe>();
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys
+        public AnimationCurve(params Keyframe[] keys)
         {
-            get { return _keys.ToArray(); }
-            set
-            {
-                _keys = new List<Keyframe>(value ?? new Keyframe[0]);
-                _keys.Sort((a, b) => a.time.CompareTo(b.time));
-            }
+            _keys = new List<Keyframe>(keys ?? new Keyframe[0]);
+            _keys.Sort((a, b) => a.time.CompareTo(b.time));
         }
-
-        public int length { get { return _keys.Count; } }
-        public Keyframe this[int index] { get { return _keys[index]; } }
-
-        /// <summary>Inserts the key in time order; -1 if a key already sits at that time.</summary>
-        public int AddKey(Keyframe key)
-        {
-            int index = 0;
-            while (index < _keys.Count && _keys[index].time < key.time)
-            {
-                index++;
-            }
-            if (index < _keys.Count && _keys[index].time == key.time)
-            {
-                return -1;
-            }
-            _keys.Insert(index, key);
-            return index;
-        }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
 
         public float Evaluate(float time)
         {

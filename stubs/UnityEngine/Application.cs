@@ -11,8 +11,7 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
-        Warning,
+        Warning = 2,
         Log,
         Exception
     }
@@ -20,16 +19,10 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         private static void Write(LogType type, object message, string stackTrace = null)
         {
@@ -53,8 +46,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
-
-        public static string productName { get { return "Game"; } }
 
         /// <summary>A folder under the system's temporary folder, made on first use.</summary>
         public static string persistentDataPath
@@ -144,20 +135,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Kept in memory for the run (Save does nothing).</summary>
+    /// <summary>Kept in memory for the run.</summary>
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+        private static readonly Dictionary<string, int> s_values = new Dictionary<string, int>();
 
-        public static int GetInt(string key, int defaultValue = 0) { return s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+        public static int GetInt(string key, int defaultValue = 0) { return s_values.TryGetValue(key, out int i) ? i : defaultValue; }
         public static void SetInt(string key, int value) { s_values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return s_values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { s_values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { return s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static void SetString(string key, string value) { s_values[key] = value; }
-        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_values.Remove(key); }
-        public static void DeleteAll() { s_values.Clear(); }
-        public static void Save() { }
     }
 }

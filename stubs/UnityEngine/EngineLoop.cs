@@ -1,23 +1,16 @@
-// Stand-in for the Unity engine's API (UnityEngine): Time, and EngineLoop, the host's part (not
-// Unity API) that runs frames and unloads the scene.
+// Stand-in for the Unity engine's player loop: EngineLoop, the host's part (not Unity API) that runs
+// frames and unloads the scene.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public static class Time
-    {
-        public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; } = 1f / 60f;
-        public static int frameCount { get; internal set; }
-    }
-
     /// <summary>The host's part: what the engine's player loop does, one call per frame.</summary>
     public static class EngineLoop
     {
         /// <summary>
         /// Start for every active and enabled behaviour not yet started (creation order), then
-        /// Update, then LateUpdate on started, active and enabled behaviours; then Time advances
-        /// (fixed deltaTime of 1/60 s). Behaviours made during the frame wait for the next one.
+        /// Update, then LateUpdate on started, active and enabled behaviours. Behaviours made during
+        /// the frame wait for the next one.
         /// </summary>
         public static void RunFrame()
         {
@@ -32,8 +25,6 @@ namespace UnityEngine
             MonoBehaviour[] started = MonoBehaviour.s_live.FindAll(b => b._started).ToArray();
             Send(started, "Update");
             Send(started, "LateUpdate");
-            Time.frameCount++;
-            Time.time += Time.deltaTime;
         }
 
         private static void Send(MonoBehaviour[] behaviours, string message)

@@ -19,7 +19,7 @@ namespace UnityEngine
         private static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
         private static readonly Dictionary<Type, bool> s_plain = new Dictionary<Type, bool>();
 
-        public static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
+        public static T Instantiate<T>(T original) where T : Object
         {
             if (original == null)
             {
@@ -45,16 +45,8 @@ namespace UnityEngine
                 }
             }
             root.name = source.name + "(Clone)";
-            Transform t = root.transform;
-            if (parent != null)
-            {
-                t.SetParentSilently(parent);
-            }
-            else
-            {
-                t.localPosition = position ?? source.transform.position;
-                t.localRotation = rotation ?? source.transform.rotation;
-            }
+            root.transform.localPosition = source.transform.position;
+            root.transform.localRotation = source.transform.rotation;
             root.SendActivationIfActive();
             return (T)map[original];
         }

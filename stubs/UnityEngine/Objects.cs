@@ -18,9 +18,6 @@ namespace UnityEngine
         internal virtual string GetName() { return _name; }
         internal virtual void SetName(string value) { _name = value; }
 
-        public int GetInstanceID() { return _instanceId; }
-
-        public override string ToString() { return IsAlive(this) ? name + " (" + GetType().FullName + ")" : "null"; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && !IsAlive(this); }
         public override int GetHashCode() { return _instanceId; }
 
@@ -35,9 +32,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return IsAlive(o); }
 
-        public static T Instantiate<T>(T original) where T : Object { return ObjectCopier.Instantiate(original, null, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return ObjectCopier.Instantiate(original, position, rotation, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return ObjectCopier.Instantiate(original, null, null, parent); }
+        public static T Instantiate<T>(T original) where T : Object { return ObjectCopier.Instantiate(original); }
 
         /// <summary>Destroys at once (Unity waits for the end of the frame).</summary>
         public static void Destroy(Object obj)
@@ -47,10 +42,6 @@ namespace UnityEngine
                 obj.DestroyNow();
             }
         }
-
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
-        public static void DestroyImmediate(Object obj) { Destroy(obj); }
-        public static void DontDestroyOnLoad(Object target) { }
 
         internal virtual void DestroyNow()
         {
@@ -62,8 +53,6 @@ namespace UnityEngine
     internal static class Messages
     {
         private static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
-
-        public static bool Has(object target, string message) { return Find(target.GetType(), message) != null; }
 
         public static void Send(object target, string message)
         {
@@ -191,12 +180,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent require in componentType.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                if (require.m_Type0 != null && GetComponent(require.m_Type0) == null)
                 {
-                    if (required != null && GetComponent(required) == null)
-                    {
-                        AddComponent(required);
-                    }
+                    AddComponent(require.m_Type0);
                 }
             }
             Component component = AddComponentSilently(componentType);
@@ -315,8 +301,6 @@ namespace UnityEngine
         internal override void SetName(string value) { _gameObject.name = value; }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 
@@ -353,30 +337,6 @@ namespace UnityEngine
         [SerializeField] private bool _enabled = true;
         internal bool _awoken;
         private bool _onEnableSent;
-
-        public bool enabled
-        {
-            get { return _enabled; }
-            set
-            {
-                if (_enabled == value)
-                {
-                    return;
-                }
-                _enabled = value;
-                if (_awoken && gameObject.activeInHierarchy)
-                {
-                    if (value)
-                    {
-                        SendOnEnable();
-                    }
-                    else
-                    {
-                        SendOnDisable();
-                    }
-                }
-            }
-        }
 
         public bool isActiveAndEnabled { get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; } }
 
@@ -419,7 +379,6 @@ namespace UnityEngine
                 Messages.Send(this, "OnDisable");
             }
         }
-
     }
 
     public class MonoBehaviour : Behaviour

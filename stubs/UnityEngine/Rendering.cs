@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's API (UnityEngine): Mesh, textures, sprites, materials, shaders,
-// renderers and LOD groups. Nothing is drawn: they hold what they are given (Mesh computes its
-// normals and bounds).
+// renderers and LOD groups. Nothing is drawn: they keep what the game reads back (Mesh also computes
+// its normals and bounds).
 using System;
 using System.Collections.Generic;
 
@@ -17,7 +17,6 @@ namespace UnityEngine
         public Mesh() { }
 
         public int vertexCount { get { return _vertices.Length; } }
-        public Bounds bounds { get { return _bounds; } set { _bounds = value; } }
 
         /// <summary>Setting vertices recalculates the bounds, as in the engine.</summary>
         public Vector3[] vertices
@@ -41,41 +40,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3[] normals
-        {
-            get { return (Vector3[])_normals.Clone(); }
-            set
-            {
-                if (CheckLength(value, "normals"))
-                {
-                    _normals = (Vector3[])value.Clone();
-                }
-            }
-        }
-
-        public Vector2[] uv { get { return GetUVs(0); } set { SetUVs(0, value); } }
-        public Vector2[] uv2 { get { return GetUVs(1); } set { SetUVs(1, value); } }
-
-        /// <summary>All sub-meshes' indices one after the other; setting makes one sub-mesh.</summary>
-        public int[] triangles
-        {
-            get
-            {
-                List<int> all = new List<int>();
-                foreach (int[] indices in _subMeshes)
-                {
-                    all.AddRange(indices);
-                }
-                return all.ToArray();
-            }
-            set
-            {
-                if (CheckIndices(value))
-                {
-                    _subMeshes = new List<int[]> { (int[])value.Clone() };
-                }
-            }
-        }
+        public Vector2[] uv { get { return GetUVs(0); } }
 
         public int subMeshCount
         {
@@ -94,7 +59,6 @@ namespace UnityEngine
         }
 
         public void SetVertices(List<Vector3> inVertices) { vertices = inVertices.ToArray(); }
-        public void SetNormals(List<Vector3> inNormals) { normals = inNormals.ToArray(); }
         public void SetUVs(int channel, List<Vector2> uvs) { SetUVs(channel, uvs.ToArray()); }
 
         private void SetUVs(int channel, Vector2[] uvs)
@@ -214,10 +178,8 @@ namespace UnityEngine
     public class Texture : Object
     {
         [SerializeField] private int _width;
-        [SerializeField] private int _height;
 
         public virtual int width { get { return _width; } set { _width = value; } }
-        public virtual int height { get { return _height; } set { _height = value; } }
     }
 
     public sealed class Texture2D : Texture
@@ -227,7 +189,6 @@ namespace UnityEngine
         public Texture2D(int width, int height)
         {
             this.width = width;
-            this.height = height;
         }
     }
 
@@ -235,18 +196,13 @@ namespace UnityEngine
     {
         [SerializeField] private Texture2D _texture;
         [SerializeField] private Rect _rect;
-        [SerializeField] private Vector2 _pivot;
 
         public Texture2D texture { get { return _texture; } }
-        public Rect rect { get { return _rect; } }
         public Rect textureRect { get { return _rect; } }
-
-        /// <summary>The pivot in pixels from the rect's corner (Create takes it normalized).</summary>
-        public Vector2 pivot { get { return _pivot; } }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { _texture = texture, _rect = rect, _pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+            return new Sprite { _texture = texture, _rect = rect };
         }
     }
 
@@ -268,32 +224,15 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        [SerializeField] private Shader _shader;
-        [SerializeField] private Texture _mainTexture;
-        [SerializeField] private Color _color = Color.white;
-
         private Material() { }
 
-        public Material(Shader shader) { _shader = shader; }
-
-        public Material(Material source)
-        {
-            _shader = source._shader;
-            _mainTexture = source._mainTexture;
-            _color = source._color;
-            name = source.name;
-        }
-
-        public Shader shader { get { return _shader; } set { _shader = value; } }
-        public Texture mainTexture { get { return _mainTexture; } set { _mainTexture = value; } }
-        public Color color { get { return _color; } set { _color = value; } }
+        /// <summary>Keeps nothing of the shader: nothing reads it.</summary>
+        public Material(Shader shader) { }
     }
 
     public sealed class MaterialPropertyBlock
     {
         private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
-
-        public bool isEmpty { get { return _textures.Count == 0; } }
 
         public void SetTexture(string name, Texture value) { _textures[name] = value; }
         public Texture GetTexture(string name) { return _textures.TryGetValue(name, out Texture t) ? t : null; }
@@ -311,12 +250,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] private bool _enabled = true;
         [SerializeField] private Material[] _materials = new Material[0];
         private readonly MaterialPropertyBlock _block = new MaterialPropertyBlock();
-        private bool _materialsInstanced;
-
-        public bool enabled { get { return _enabled; } set { _enabled = value; } }
 
         public Material sharedMaterial
         {
@@ -330,29 +265,6 @@ namespace UnityEngine
         }
 
         public Material[] sharedMaterials { get { return (Material[])_materials.Clone(); } set { _materials = (Material[])value.Clone(); } }
-
-        /// <summary>The renderer's own copies of its materials, made on first use, as in the engine.</summary>
-        public Material material { get { return materials.Length > 0 ? _materials[0] : null; } set { sharedMaterial = value; } }
-
-        public Material[] materials
-        {
-            get
-            {
-                if (!_materialsInstanced)
-                {
-                    _materialsInstanced = true;
-                    for (int i = 0; i < _materials.Length; i++)
-                    {
-                        if (_materials[i] != null)
-                        {
-                            _materials[i] = new Material(_materials[i]) { name = _materials[i].name + " (Instance)" };
-                        }
-                    }
-                }
-                return (Material[])_materials.Clone();
-            }
-            set { sharedMaterials = value; }
-        }
 
         public void GetPropertyBlock(MaterialPropertyBlock dest) { _block.CopyTo(dest); }
 
@@ -385,23 +297,18 @@ namespace UnityEngine
     public struct LOD
     {
         public float screenRelativeTransitionHeight;
-        public float fadeTransitionWidth;
         public Renderer[] renderers;
 
         public LOD(float screenRelativeTransitionHeight, Renderer[] renderers)
         {
             this.screenRelativeTransitionHeight = screenRelativeTransitionHeight;
-            fadeTransitionWidth = 0f;
             this.renderers = renderers;
         }
     }
 
     public sealed class LODGroup : Component
     {
-        [SerializeField] private LOD[] _lods = new LOD[0];
-
-        public int lodCount { get { return _lods.Length; } }
-        public void SetLODs(LOD[] lods) { _lods = (LOD[])lods.Clone(); }
-        public LOD[] GetLODs() { return (LOD[])_lods.Clone(); }
+        /// <summary>Nothing is drawn and nothing reads the LODs back: nothing to keep.</summary>
+        public void SetLODs(LOD[] lods) { }
     }
 }
