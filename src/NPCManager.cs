@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Spawns NPC vehicles up to a limit and despawns those left behind the start of the track.
+/// Spawns NPC vehicles up to a limit and despawns those left behind the start of the track, and
+/// all of them when the track is emptied.
 /// </summary>
 public class NPCManager : SingletonBehaviour<NPCManager>
 {
@@ -18,6 +19,11 @@ public class NPCManager : SingletonBehaviour<NPCManager>
     #endregion
 
     #region Unity Methods
+    void Start()
+    {
+        Track.Instance.sigSectionRemoved += OnTrackSectionRemoved;
+    }
+
     void Update()
     {
         List<SectionInstance> instances = Track.Instance.SectionInstances;
@@ -52,6 +58,25 @@ public class NPCManager : SingletonBehaviour<NPCManager>
         VehicleProxy npc = SimplePool.Spawn(_npcPrefab.gameObject, Vector3.zero, Quaternion.identity).GetComponent<VehicleProxy>();
         _npcs.Add(npc);
         return npc;
+    }
+    #endregion
+
+    #region Private Methods
+    /// <summary>
+    /// An emptied track starts again at 0, so every NPC placed on the old one is despawned.
+    /// </summary>
+    private void OnTrackSectionRemoved(Section section)
+    {
+        if (Track.Instance.SectionInstances.Count > 0)
+        {
+            return;
+        }
+
+        for (int i = 0; i < _npcs.Count; ++i)
+        {
+            SimplePool.Despawn(_npcs[i].gameObject);
+        }
+        _npcs.Clear();
     }
     #endregion
 }

@@ -227,6 +227,11 @@ public class TrackTests
         Assert.Equal(0f, _track.GetStartDistanceForSection(_track.SectionInstances[0]));
         Assert.Equal(2, _generator.BlueprintPool.Active.Count);
         Assert.Equal(pooled - 2, _generator.BlueprintPool.Inactive.Count);
+
+        // Only the new sections' NPCs stay live, each on the new road.
+        List<float> expected = _track.SectionInstances.SelectMany(i => i.Section.NPCSetups.Select(s => _track.GetStartDistanceForSection(i) + s.distance)).ToList();
+        Assert.Equal(expected.OrderBy(d => d), NPCManager.Instance.NPCs.Select(n => n.Distance).OrderBy(d => d));
+        Assert.All(NPCManager.Instance.NPCs, n => Assert.Equal(_track.GetTrackPosition(n.Distance, n.Lane).position, n.transform.position));
     }
 
     [Fact]
