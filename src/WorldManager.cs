@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Holds the current world and tells TrackGenerator when it changes.
+/// Holds the current world and tells TrackGenerator and the blueprint supplier when it changes.
 /// </summary>
 public static class WorldManager
 {

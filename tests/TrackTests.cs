@@ -179,11 +179,11 @@ public class TrackTests
     }
 
     [Fact]
-    public void SupplierBlueprintsAreUsedWhenSet()
+    public void SupplierInTheSceneConfiguresSectionsAndFollowsTheWorld()
     {
         MakeScene();
         List<SectionBlueprint> turns = new List<SectionBlueprint> { SectionPipelineTests.Blueprint(45f, 45f), SectionPipelineTests.Blueprint(-45f, -45f) };
-        _generator.blueprintSupplier = Make<SectionBlueprintSupplier>("Supplier", true, "_world", _world, "_blueprints", turns);
+        Make<SectionBlueprintSupplier>("Supplier", true, "_world", _world, "_blueprints", turns);
         _generator._random = new System.Random(5);
         EngineLoop.RunFrame();
 
@@ -191,6 +191,13 @@ public class TrackTests
         System.Random seeds = new System.Random(5);
         Assert.All(_track.SectionInstances, i => Assert.Same(turns[new System.Random(seeds.Next()).Next(2)], i.Section.Blueprint));
         Assert.Equal(2, _track.SectionInstances.Select(i => i.Section.Blueprint).Distinct().Count());
+
+        World desert = SectionPipelineTests.MakeWorld();
+        desert.TrackTexture = new Texture2D(4, 4);
+        WorldManager.SetWorld(desert);
+        _generator.TearDownAndRebuild(1);
+        Assert.Same(desert, _track.SectionInstances[0].Section.World);
+        Assert.Contains(_track.SectionInstances[0].Section.Blueprint, turns);
     }
 
     [Fact]
