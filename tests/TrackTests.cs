@@ -193,7 +193,6 @@ public class TrackTests
         Assert.Equal(2, _track.SectionInstances.Select(i => i.Section.Blueprint).Distinct().Count());
 
         World desert = SectionPipelineTests.MakeWorld();
-        desert.TrackTexture = new Texture2D(4, 4);
         WorldManager.SetWorld(desert);
         _generator.TearDownAndRebuild(1);
         Assert.Same(desert, _track.SectionInstances[0].Section.World);
