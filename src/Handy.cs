@@ -219,7 +219,7 @@ public class Handy
 		float magnitude3 = (p3 - p1).magnitude;
 		float num = (magnitude + magnitude2 + magnitude3) / 2f;
 		// Heron's formula from the three side lengths; rounding can make the product slightly
-		// negative for flat triangles and give NaN.
-		return Mathf.Sqrt(num * (num - magnitude) * (num - magnitude2) * (num - magnitude3));
+		// negative for flat triangles, so it is held at zero.
+		return Mathf.Sqrt(Mathf.Max(0f, num * (num - magnitude) * (num - magnitude2) * (num - magnitude3)));
 	}
 }

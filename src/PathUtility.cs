@@ -100,6 +100,7 @@ public class PathUtility
         // A cache hit is decided by count alone, so a freshly allocated list (count 0) only
         // returns early for an empty path.
         if(tangents.Count == path.Count) return tangents;
+        tangents.Clear();
 
         // Normals are per segment: normals[i] belongs to the segment from path[i] to path[i+1].
         ListOfVector2 normals = GenerateNormals(path, pathType, cache);
@@ -143,9 +144,10 @@ public class PathUtility
         if(cache != null && cache.normals != null)
         {
             // A cached list with the same count is returned as is; one with a different count is
-            // appended to, not cleared.
+            // cleared and refilled.
             if(cache.normals.Count == path.Count) return cache.normals;
             normals = cache.normals;
+            normals.Clear();
         }
 
         if(normals == null) normals = new ListOfVector2(path.Count);

@@ -68,10 +68,10 @@ public class Polygon2D
     public void SetPath(List<Vector2> path, Vertex defaultVertex)
     {
         _path.Clear();
+        vertices.Clear();
         for(int i = 0; i < path.Count; i++)
         {
             _path.Add(path[i]);
-            // Appends without clearing, so vertices only matches the path if it started empty.
             vertices.Add(defaultVertex);
         }
     }
@@ -112,8 +112,8 @@ public class Polygon2D
 
         float s = (dx1+dx2+dx3)/2.0f;
         // Heron's formula; rounding can make the product slightly negative for degenerate
-        // triangles, which gives NaN.
-        return Mathf.Sqrt(s*(s-dx1)*(s-dx2)*(s-dx3));
+        // triangles, so it is held at zero.
+        return Mathf.Sqrt(Mathf.Max(0f, s*(s-dx1)*(s-dx2)*(s-dx3)));
     }
 
     public void GenerateUVsFromPathDistances()
@@ -157,7 +157,7 @@ public class Polygon2D
             float[] areas = new float[vertices.Count];
             float areaSum = 0f;
 
-            for(int ixVert = 0; ixVert < vertices.Count; ixVert++)
+            for(int ixVert = 0; ixVert < 3; ixVert++)
             {
                 // Barycentric weighting against one triangle: only the first three vertices are
                 // used, and each area is the one opposite its vertex.

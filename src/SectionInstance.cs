@@ -305,11 +305,18 @@ public class SectionInstance : MonoBehaviour
 
     public Vector3 GetNearestPointOnPath(Vector3 position, SectionPaths.PathType pathType)
     {
-        // Works in local space: projects onto the centre line as an open path, then converts back
-        // to world space.
+        // Works in local space: projects onto each path of the type as an open path, keeps the
+        // closest point, then converts back to world space.
         Vector2 position2D = Handy.Vector3DToVector2D(transform.InverseTransformPoint(position));
-        SectionPath sampledPath = _section.paths.centerLine;
-        Vector2 closestPoint = PathUtility.GetNearestLinearPoint(position2D, sampledPath.Points, PathUtility.PathType.Open);
+        IList<SectionPath> sampledPaths = new[] { _section.paths.centerLine };
+        if (pathType == SectionPaths.PathType.RoadEdge) sampledPaths = _section.paths.roadEdges;
+        else if (pathType == SectionPaths.PathType.LaneBoundary) sampledPaths = _section.paths.laneBoundaries;
+        Vector2 closestPoint = Vector2.zero;
+        for (int i = 0; i < sampledPaths.Count; ++i)
+        {
+            Vector2 point = PathUtility.GetNearestLinearPoint(position2D, sampledPaths[i].Points, PathUtility.PathType.Open);
+            if (i == 0 || (point - position2D).magnitude < (closestPoint - position2D).magnitude) closestPoint = point;
+        }
         Vector3 result = transform.TransformPoint(Handy.Vector2DToVector3D(closestPoint));
         return result;
     }

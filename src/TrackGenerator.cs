@@ -325,13 +325,13 @@ public class TrackGenerator : SingletonBehaviour<TrackGenerator>
                 }
 
                 EnqueueSectionBlueprint(blueprintInstance);
+                ++_sectionsRequested;
             }
             catch (Exception ex)
             {
                 DebugUtility.LogErrorFormat("Error requesting track section: {0}", ex.ToString());
             }
-            // Counted even when the request threw, so this request is not retried.
-            ++_sectionsRequested;
+            // A request that threw is dropped, not counted as requested, so the next one can go out.
             --_sectionsRequired;
         }
     }

@@ -148,6 +148,14 @@ public class PathGeometryTests
         // Open, the ends take the normal of their own segment: straight down and straight up.
         AssertPoints(PathUtility.Offset(Square(), 1f, PathUtility.PathType.Open),
             0, -1, 10 + S, -S, 10 + S, 10 + S, 0, 11);
+
+        // A cache last filled for a path of another length is refilled, not appended to.
+        ListOfVector2 line = Path(0, 0, 1, 0, 2, 0);
+        PathUtility.Cache cache = new PathUtility.Cache();
+        PathUtility.GenerateTangents(Square(), PathUtility.PathType.Closed, cache);
+        Assert.Equal(PathUtility.GenerateNormals(line, PathUtility.PathType.Open).values, PathUtility.GenerateNormals(line, PathUtility.PathType.Open, cache).values);
+        PathUtility.GenerateTangents(Square(), PathUtility.PathType.Closed, cache);
+        Assert.Equal(PathUtility.GenerateTangents(line, PathUtility.PathType.Open).values, PathUtility.GenerateTangents(line, PathUtility.PathType.Open, cache).values);
     }
 
     [Fact]
@@ -303,6 +311,17 @@ public class PathGeometryTests
         // No vertices to weigh from leaves the vertices as they were.
         polygon.GenerateVerticesForPath(new List<Vector3>(), uvs);
         Assert.Equal(6f, polygon.vertices[0].z, 3);
+
+        // (1,1) lies on the edge from (4,4) to (0,0), a quarter of the way from (0,0).
+        polygon.SetPath(Path(1, 1));
+        polygon.GenerateVerticesForPath(new List<Vector3> { new Vector3(8, 8, 0), new Vector3(4, 4, 4), new Vector3(0, 0, 0) }, uvs);
+        Assert.Equal(1f, polygon.vertices[0].z, 3);
+        Near(new Vector2(0.25f, 0.75f), polygon.vertices[0].uv);
+
+        // Setting a path with a default vertex again replaces the vertices.
+        polygon.SetPath(Path(0, 0, 1, 0), new Polygon2D.Vertex(Vector2.zero, 2f));
+        Assert.True(polygon.HasValidVertices());
+        Assert.Equal(2f, polygon.vertices[0].z);
     }
 
     [Fact]

@@ -197,6 +197,16 @@ public class TrackTests
         _generator.TearDownAndRebuild(1);
         Assert.Same(desert, _track.SectionInstances[0].Section.World);
         Assert.Contains(_track.SectionInstances[0].Section.Blueprint, turns);
+
+        // A request the supplier fails (it has no blueprints) is dropped; later ones still go out.
+        List<SectionBlueprint> kept = turns.ToList();
+        turns.Clear();
+        _player.Distance = _track.TrackDistance;
+        EngineLoop.RunFrame();
+        turns.AddRange(kept);
+        float distance = _track.TrackDistance;
+        Drive(distance + 20f);
+        Assert.True(_track.TrackDistance > distance);
     }
 
     [Fact]
@@ -241,7 +251,7 @@ public class TrackTests
     }
 
     [Fact]
-    public void NearestPointOnPathIsOnThePlacedCentreLine()
+    public void NearestPointOnPathIsOnThePlacedPathOfTheGivenType()
     {
         MakeScene();
         EngineLoop.RunFrame();
@@ -252,6 +262,11 @@ public class TrackTests
 
         Vector3 nearest = instance.GetNearestPointOnPath(Handy.Vector2DToVector3D(node + side * 3f, 1f), SectionPaths.PathType.CenterLine);
         Assert.True((nearest - Handy.Vector2DToVector3D(node)).magnitude < 0.05f);
+
+        // Beside the road's right edge, the nearest road edge point is that edge's own.
+        Vector3 edge = instance.transform.TransformPoint(Handy.Vector2DToVector3D(instance.Section.paths.roadEdges[1].Points[4]));
+        nearest = instance.GetNearestPointOnPath(Handy.Vector2DToVector3D(node + side * 3f, 1f), SectionPaths.PathType.RoadEdge);
+        Assert.True((nearest - edge).magnitude < 0.05f);
     }
 
     [Fact]
