@@ -48,56 +48,56 @@ public class Handy
 	/// </summary>
 	public static float GetDistancesBetweenPositions2D(List<Vector2> positions, out List<float> distances)
 	{
-		float num = 0f;
+		float totalDistance = 0f;
 		distances = new List<float>(positions.Count);
 		for (int i = 0; i < positions.Count; i++)
 		{
-			float magnitude = 0f;
+			float segmentLength = 0f;
 			if (i > 0)
 			{
-				magnitude = (positions[i] - positions[i - 1]).magnitude;
+				segmentLength = (positions[i] - positions[i - 1]).magnitude;
 			}
-			num += magnitude;
-			distances.Add(num);
+			totalDistance += segmentLength;
+			distances.Add(totalDistance);
 		}
-		return num;
+		return totalDistance;
 	}
 
 	public static List<Vector2> CreateVector2sFromFloats(List<float> Xs, List<float> Ys, float constantX, float constantY)
 	{
 		List<Vector2> list = new List<Vector2>();
-		int num = 0;
-		int num2 = 0;
+		int xCount = 0;
+		int yCount = 0;
 		if (Xs != null)
 		{
-			num = Xs.Count;
+			xCount = Xs.Count;
 		}
 		if (Ys != null)
 		{
-			num2 = Ys.Count;
+			yCount = Ys.Count;
 		}
 		// The result is as long as the longer list; a missing or short list is padded with its
 		// constant.
-		for (int i = 0; i < Mathf.Max(num, num2); i++)
+		for (int i = 0; i < Mathf.Max(xCount, yCount); i++)
 		{
-			Vector2 zero = Vector2.zero;
-			if (num > i)
+			Vector2 point = Vector2.zero;
+			if (xCount > i)
 			{
-				zero.x = Xs[i];
+				point.x = Xs[i];
 			}
 			else
 			{
-				zero.x = constantX;
+				point.x = constantX;
 			}
-			if (num2 > i)
+			if (yCount > i)
 			{
-				zero.y = Ys[i];
+				point.y = Ys[i];
 			}
 			else
 			{
-				zero.y = constantY;
+				point.y = constantY;
 			}
-			list.Add(zero);
+			list.Add(point);
 		}
 		return list;
 	}
@@ -107,9 +107,7 @@ public class Handy
 		List<Vector2> list = new List<Vector2>(path.Count);
 		for (int i = 0; i < path.Count; i++)
 		{
-			Vector3 vector = transform.TransformPoint(Vector2DToVector3D(path[i]));
-			Vector2 vector2 = Vector3DToVector2D(vector);
-			list.Add(vector2);
+			list.Add(Vector3DToVector2D(transform.TransformPoint(Vector2DToVector3D(path[i]))));
 		}
 		return list;
 	}
@@ -119,9 +117,7 @@ public class Handy
 		List<Vector2> list = new List<Vector2>(path.Count);
 		for (int i = 0; i < path.Count; i++)
 		{
-			Vector3 vector = transform.InverseTransformPoint(Vector2DToVector3D(path[i]));
-			Vector2 vector2 = Vector3DToVector2D(vector);
-			list.Add(vector2);
+			list.Add(Vector3DToVector2D(transform.InverseTransformPoint(Vector2DToVector3D(path[i]))));
 		}
 		return list;
 	}
@@ -144,12 +140,12 @@ public class Handy
 	/// </summary>
 	public static ListOfVector2 BoundsToPath(Bounds bounds)
 	{
-		ListOfVector2 listOfVector = new ListOfVector2();
-		listOfVector.Add(new Vector2(bounds.min.x, bounds.min.z));
-		listOfVector.Add(new Vector2(bounds.max.x, bounds.min.z));
-		listOfVector.Add(new Vector2(bounds.max.x, bounds.max.z));
-		listOfVector.Add(new Vector2(bounds.min.x, bounds.max.z));
-		return listOfVector;
+		ListOfVector2 path = new ListOfVector2();
+		path.Add(new Vector2(bounds.min.x, bounds.min.z));
+		path.Add(new Vector2(bounds.max.x, bounds.min.z));
+		path.Add(new Vector2(bounds.max.x, bounds.max.z));
+		path.Add(new Vector2(bounds.min.x, bounds.max.z));
+		return path;
 	}
 
 	/// <summary>
@@ -160,21 +156,21 @@ public class Handy
 		List<IntPoint> list = new List<IntPoint>();
 		for (int i = 0; i < path.Count; i++)
 		{
-			Vector2 vector = path[i];
-			list.Add(new IntPoint((long)(vector.x * fixedPointScale), (long)(vector.y * fixedPointScale)));
+			Vector2 point = path[i];
+			list.Add(new IntPoint((long)(point.x * fixedPointScale), (long)(point.y * fixedPointScale)));
 		}
 		return list;
 	}
 
 	public static ListOfVector2 IntPathToPath(List<IntPoint> intPath, float fixedPointScale)
 	{
-		ListOfVector2 listOfVector = new ListOfVector2();
+		ListOfVector2 path = new ListOfVector2();
 		for (int i = 0; i < intPath.Count; i++)
 		{
 			IntPoint intPoint = intPath[i];
-			listOfVector.Add(new Vector2((float)intPoint.X / fixedPointScale, (float)intPoint.Y / fixedPointScale));
+			path.Add(new Vector2(intPoint.X / fixedPointScale, intPoint.Y / fixedPointScale));
 		}
-		return listOfVector;
+		return path;
 	}
 
 	/// <summary>
@@ -185,19 +181,18 @@ public class Handy
 		for (int i = 0; i < intPath.Count; i++)
 		{
 			IntPoint intPoint = intPath[i];
-			path.Add(new Vector2((float)intPoint.X / fixedPointScale, (float)intPoint.Y / fixedPointScale));
+			path.Add(new Vector2(intPoint.X / fixedPointScale, intPoint.Y / fixedPointScale));
 		}
 	}
 
 	public static ListOfListOfVector2 IntPathsToPaths(List<List<IntPoint>> intPaths, float fixedPointScale)
 	{
-		ListOfListOfVector2 listOfListOfVector = new ListOfListOfVector2(intPaths.Count);
+		ListOfListOfVector2 paths = new ListOfListOfVector2(intPaths.Count);
 		for (int i = 0; i < intPaths.Count; i++)
 		{
-			ListOfVector2 item = IntPathToPath(intPaths[i], fixedPointScale);
-			listOfListOfVector.Add(item);
+			paths.Add(IntPathToPath(intPaths[i], fixedPointScale));
 		}
-		return listOfListOfVector;
+		return paths;
 	}
 
 	/// <summary>
@@ -214,12 +209,12 @@ public class Handy
 
 	public static float AreaOfTriangle(Vector3 p1, Vector3 p2, Vector3 p3)
 	{
-		float magnitude = (p1 - p2).magnitude;
-		float magnitude2 = (p2 - p3).magnitude;
-		float magnitude3 = (p3 - p1).magnitude;
-		float num = (magnitude + magnitude2 + magnitude3) / 2f;
+		float side1 = (p1 - p2).magnitude;
+		float side2 = (p2 - p3).magnitude;
+		float side3 = (p3 - p1).magnitude;
+		float s = (side1 + side2 + side3) / 2f;
 		// Heron's formula from the three side lengths; rounding can make the product slightly
 		// negative for flat triangles, so it is held at zero.
-		return Mathf.Sqrt(Mathf.Max(0f, num * (num - magnitude) * (num - magnitude2) * (num - magnitude3)));
+		return Mathf.Sqrt(Mathf.Max(0f, s * (s - side1) * (s - side2) * (s - side3)));
 	}
 }

@@ -78,9 +78,9 @@ public class PathUtility
 		if( dx == 0f && dy == 0f )
 			return Vector2.zero;
 		
-		float num1 = 1f / Mathf.Sqrt(dx*dx + dy*dy);
-		dx *= num1;
-		dy *= num1;
+		float inverseLength = 1f / Mathf.Sqrt(dx*dx + dy*dy);
+		dx *= inverseLength;
+		dy *= inverseLength;
 
         return new Vector2(dy,-dx);
     }
@@ -119,13 +119,12 @@ public class PathUtility
                 else ixPrev += path.Count;
             }
 
-            Vector2 n1 = (Vector2)normals[ixPrev];
-            Vector2 n2 = (Vector2)normals[ixNext];
+            Vector2 n1 = normals[ixPrev];
+            Vector2 n2 = normals[ixNext];
             
-            Vector2 tangent = n1;
             // Halving and renormalising gives the bisector; two opposite normals (a 180 degree
             // turn) lerp to zero and stay zero.
-            tangent = Vector3.Lerp(n1, n2, 0.5f).normalized;
+            Vector2 tangent = Vector3.Lerp(n1, n2, 0.5f).normalized;
             tangents.Add(tangent);
         }
 

@@ -31,10 +31,10 @@ public class PrefsToggleButton : MonoBehaviour
 		// entries are kept.
 		if (_interactable)
 		{
-			EventTrigger eventTrigger = base.GetComponent<EventTrigger>();
+			EventTrigger eventTrigger = GetComponent<EventTrigger>();
 			if (eventTrigger == null)
 			{
-				eventTrigger = base.gameObject.AddComponent<EventTrigger>();
+				eventTrigger = gameObject.AddComponent<EventTrigger>();
 			}
 			EventTrigger.TriggerEvent triggerEvent = new EventTrigger.TriggerEvent();
 			triggerEvent.AddListener(delegate
@@ -56,9 +56,9 @@ public class PrefsToggleButton : MonoBehaviour
 
 	private void UpdateWidgets()
 	{
-		bool @bool = PrefsManager.GetBool(key, _defaultValue);
-		onWidgets.SetActive(@bool);
-		offWidgets.SetActive(!@bool);
+		bool isOn = PrefsManager.GetBool(key, _defaultValue);
+		onWidgets.SetActive(isOn);
+		offWidgets.SetActive(!isOn);
 	}
 
 	private void OnPrefValueChanged(string key)
@@ -68,11 +68,10 @@ public class PrefsToggleButton : MonoBehaviour
 
 	public void Toggle()
 	{
-		bool flag = PrefsManager.GetBool(key, _defaultValue);
-		flag = !flag;
-		PrefsManager.SetBool(key, flag);
+		bool isOn = !PrefsManager.GetBool(key, _defaultValue);
+		PrefsManager.SetBool(key, isOn);
 		// The sound follows the new value: the on preset after turning on, the off preset after
 		// turning off.
-		SFXManager.PlaySFX(flag ? _sfxPresetOn : _sfxPresetOff);
+		SFXManager.PlaySFX(isOn ? _sfxPresetOn : _sfxPresetOff);
 	}
 }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using DebugUtility = UnityEngine.Debug;
 using Random = System.Random;
-using UnityDebug = UnityEngine.Debug;
 
 /// <summary>
 /// Drives the section build chain: nodes, paths, ground, NPCs, fences, buildings. Each stage's
@@ -430,7 +429,7 @@ public class TrackGenerator : SingletonBehaviour<TrackGenerator>
         _sectionPool.Return(section);
     }
 
-    private void OnSectionGenerated(SectionBlueprintInstance sectionInstance, Section section)
+    private void OnSectionGenerated(SectionBlueprintInstance blueprintInstance, Section section)
     {
         _pathsGenerator.AddInputThing(section, section.paths);
         // This counter releases DoUpdate to issue the next request.
