@@ -81,28 +81,21 @@ public struct Bounds2D
 
 	public void Encapsulate(Vector2 point)
 	{
-		Vector2 vector = min;
-		Vector2 vector2 = max;
-		min = Vector2.Min(vector, point);
-		max = Vector2.Max(vector2, point);
+		// max is read first, because setting min moves it.
+		Vector2 oldMax = max;
+		min = Vector2.Min(min, point);
+		max = Vector2.Max(oldMax, point);
 	}
 
 	public bool Contains(Vector2 point)
 	{
-		Vector2 vector = min;
-		Vector2 vector2 = max;
 		// Edges count as inside.
-		return vector.x <= point.x && vector.y <= point.y && vector2.x >= point.x && vector2.y >= point.y;
+		return min.x <= point.x && min.y <= point.y && max.x >= point.x && max.y >= point.y;
 	}
 
 	public bool Intersects(Bounds2D bounds)
 	{
-		bool result = false;
 		// Strict comparisons, so boxes that only touch along an edge do not intersect.
-		if (_min.x < bounds.min.x + bounds.size.x && _min.x + _size.x > bounds.min.x && _min.y < bounds.min.y + bounds.size.y && _min.y + _size.y > bounds.min.y)
-		{
-			result = true;
-		}
-		return result;
+		return _min.x < bounds.min.x + bounds.size.x && _min.x + _size.x > bounds.min.x && _min.y < bounds.min.y + bounds.size.y && _min.y + _size.y > bounds.min.y;
 	}
 }

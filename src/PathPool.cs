@@ -21,9 +21,7 @@ public class PathPool : TypedPool<ListOfVector2, ListOfListOfVector2>
 	{
 		for (int i = 0; i < items.Count; i++)
 		{
-			List<UnityEngine.Vector2> list = (ListOfVector2)Take();
-			List<UnityEngine.Vector2> collection = items[i];
-			list.AddRange(collection);
+			Take().values.AddRange(items[i].values);
 		}
 		return Active;
 	}
@@ -35,9 +33,7 @@ public class PathPool : TypedPool<ListOfVector2, ListOfListOfVector2>
 	{
 		for (int i = 0; i < Active.Count; i++)
 		{
-			List<UnityEngine.Vector2> list = other.Take();
-			List<UnityEngine.Vector2> collection = Active[i];
-			list.AddRange(collection);
+			other.Take().values.AddRange(Active[i].values);
 		}
 	}
 }

@@ -79,8 +79,7 @@ public class SectionInstance : MonoBehaviour
             List<float> distances = PathUtility.GenerateAccumulatedDistances(_trackPath, _trackPathCache);
             if (distances.Count > 1)
             {
-                float result = distances[distances.Count-2];
-                return result;
+                return distances[distances.Count-2];
             }
             return 0;
         }
@@ -281,7 +280,7 @@ public class SectionInstance : MonoBehaviour
             {
                 Vector3 pathPoint = Handy.Vector2DToVector3D(_section.TrackPath[i]);
                 pathPoint = transform.TransformPoint(pathPoint);
-                Vector3 pathPoint2D = (Vector3)Handy.Vector3DToVector2D(pathPoint);
+                Vector2 pathPoint2D = Handy.Vector3DToVector2D(pathPoint);
 
                 _trackPath.Add(pathPoint2D);
             }
@@ -317,8 +316,7 @@ public class SectionInstance : MonoBehaviour
             Vector2 point = PathUtility.GetNearestLinearPoint(position2D, sampledPaths[i].Points, PathUtility.PathType.Open);
             if (i == 0 || (point - position2D).magnitude < (closestPoint - position2D).magnitude) closestPoint = point;
         }
-        Vector3 result = transform.TransformPoint(Handy.Vector2DToVector3D(closestPoint));
-        return result;
+        return transform.TransformPoint(Handy.Vector2DToVector3D(closestPoint));
     }
     #endregion
 
